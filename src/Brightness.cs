@@ -1,0 +1,5 @@
+public enum Brightness
+{
+    Fog,
+    None
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Attached to a scene object but holds no behaviour.
+/// </summary>
+public class BumpCreamScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

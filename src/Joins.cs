@@ -1,0 +1,6 @@
+public enum Joins
+{
+    Fill,
+    Weld,
+    None
+};

@@ -1,0 +1,5 @@
+public enum LineType
+{
+    Continuous,
+    Discrete
+};

@@ -1,0 +1,11 @@
+public enum MiniGameAnimal
+{
+    Bear,
+    Cat,
+    Cow,
+    Dog,
+    Elephant,
+    Monkey,
+    Pig,
+    Sheep
+}

@@ -1,0 +1,7 @@
+public enum Visibility
+{
+    Dynamic,
+    Static,
+    Always,
+    None
+};
