@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class AnimationTestScene {
+	public static void Register() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class Heads {
+	public static void Register() {
+	}
+}

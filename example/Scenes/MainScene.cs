@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MainScene {
+	public static void Register() {
+	}
+}

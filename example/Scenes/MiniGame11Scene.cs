@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MiniGame11Scene {
+	public static void Register() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MiniGame3Scene {
+	public static void Register() {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MiniGame6Scene {
+	public static void Register() {
+	}
+}

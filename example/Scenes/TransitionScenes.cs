@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class TransitionScenes {
+	public static void Register() {
+	}
+}
