@@ -1,0 +1,6 @@
+/// <summary>
+/// One touch, as UnityInputDetectorBehaviour hands it to its listeners.
+/// </summary>
+public class UnityInputDetectorTouch {
+	public UnityInputDetectorBehaviour source;
+}
