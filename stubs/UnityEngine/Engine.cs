@@ -272,7 +272,7 @@ namespace UnityEngine
 			((Component)src).CopyTo((Component)dst);
 			for (Type t = src.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly && !f.IsNotSerialized) f.SetValue(dst, CopyValue(f.GetValue(src), map));
+					if (!f.IsInitOnly) f.SetValue(dst, CopyValue(f.GetValue(src), map));
 		}
 
 		static MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
