@@ -98,7 +98,7 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		elapsed += Time.deltaTime;
-		float p = time > 0 ? Mathf.Clamp01(elapsed / time) : 1;
+		float p = time > 0 ? Mathf.Min(elapsed / time, 1) : 1;
 		if (kind == Kind.Audio) GetComponent<AudioSource>().volume = fromVolume + (toVolume - fromVolume) * p;
 		else if (kind == Kind.Scale) transform.localScale = At(p);
 		else transform.position = At(p);
@@ -120,7 +120,7 @@ public class iTween : MonoBehaviour
 		for (int i = 1; i < points.Length; i++)
 		{
 			float d = Vector3.Distance(points[i - 1], points[i]);
-			if (left <= d && d > 0) return Vector3.Lerp(points[i - 1], points[i], left / d);
+			if (left <= d && d > 0) return points[i - 1] + (points[i] - points[i - 1]) * (left / d);
 			left -= d;
 		}
 		return points[points.Length - 1];
