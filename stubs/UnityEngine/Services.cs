@@ -116,12 +116,12 @@ namespace UnityEngine
 	/// <summary>A real HTTP GET (HttpClient honours the http_proxy setting).</summary>
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> download;
 
+		/// <summary>A client per download, so that each takes the proxy set at that time.</summary>
 		public WWW(string url)
 		{
-			download = client.GetByteArrayAsync(url);
+			download = new HttpClient().GetByteArrayAsync(url);
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }
