@@ -103,7 +103,6 @@ public static class MainScene {
 		Button("playbutton", start, 0, -1, -1, 2, 1).AddComponent<PlayButtonBehaviour>();
 		GameObject screen = Button("screen", start, 3.5f, 2, -1, 4, 3);
 		Renderer promo = Build.Art(Build.Obj("promotionImage", screen, 0, 0, -0.1f), 3.6f, 2.6f);
-		promo.sharedMaterial = new Material(Shader.Find("Diffuse"));
 		promo.enabled = false;
 		GameObject loading = Build.Obj("loadingImage", screen, 0, 0, -0.2f);
 		Build.Sprite(loading, 1, 1, Build.Anim("loading", 8));
