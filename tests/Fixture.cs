@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -52,7 +53,16 @@ public static class Play {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+			if (t.TypeInitializer != null) RunAgain(t.TypeInitializer);
 		}
+	}
+
+	/// <summary>Runs a type initializer again: ConstructorInfo.Invoke does nothing once it has run.</summary>
+	static void RunAgain(ConstructorInfo cctor) {
+		DynamicMethod m = new DynamicMethod("cctor", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
+		ILGenerator il = m.GetILGenerator();
+		il.Emit(OpCodes.Call, cctor);
+		il.Emit(OpCodes.Ret);
+		m.Invoke(null, null);
 	}
 }
