@@ -74,9 +74,9 @@ public class TrashAreaScript : MonoBehaviour {
 			spawn();
 		}
     
-    // The single shared timer resets only the bin whose Update sees it first; a second empty bin
+    // The single shared timer refills the first empty bin whose Update sees it; a second empty bin
     // waits for its own timer.
-    if(Time.time >= nextTime){
+    if(Time.time >= nextTime && amounts[id] <= 0){
       amounts[id] = MAX_AMOUNT;
       nextTime = float.MaxValue;
     }
