@@ -25,7 +25,19 @@ public class MainTests {
 		return Patients().Single(p => p.sitId == 0);
 	}
 
-	static float CameraY() { return Camera.main.transform.position.y; }
+	/// <summary>Then a tap on it takes it to a bed; the camera is on that floor.</summary>
+	public static patientScript Bedded() {
+		patientScript p = Seated();
+		Play.Run("tap " + p.name, "wait 1.5");
+		return Patients().Single(b => b.wardId >= 0);
+	}
+
+	/// <summary>A drag up the screen: the camera goes one floor up.</summary>
+	public static void ScrollUp() {
+		Play.Run("press 300 650", "move 300 50 0.5", "release", "wait 1.5");
+	}
+
+	public static float CameraY() { return Camera.main.transform.position.y; }
 
 	[Fact]
 	public void IntroPlaysThenPlayButtonStartsTheGame() {
@@ -105,10 +117,10 @@ public class MainTests {
 		Play.Run("wait 3", "tap 300 300", "wait 1.5");
 		Assert.Equal(0, CameraY(), 2);
 		for (int floor = 1; floor <= 3; floor++) {
-			Play.Run("press 300 650", "move 300 50 0.5", "release", "wait 1.5");
+			ScrollUp();
 			Assert.Equal(floor * 10, CameraY(), 2);
 		}
-		Play.Run("press 300 650", "move 300 50 0.5", "release", "wait 1.5");
+		ScrollUp();
 		Assert.Equal(30, CameraY(), 2);
 		BuildingScrollBehaviour bsb = Play.Find("building").GetComponent<BuildingScrollBehaviour>();
 		Play.Run("tap HomeButton", "wait 1.5");

@@ -200,7 +200,7 @@ public static class MainScene {
 		Build.Sprite(spray, 0.6f, 0.6f, Build.Anim("spray", 6), Build.Anim("move", 4));
 		Build.Audio(spray, "spray", 1);
 		spray.AddComponent<sprayBehaviour>();
-		Build.Sprite(Build.Obj("flower", set, 0.3f, 0, -0.1f), 0.8f, 1.2f, Build.Anim("bloom", 3)).gameObject.AddComponent<flowerBehaviour>();
+		Build.Sprite(Build.Obj("flower", set, 0.3f, 0, -0.1f), 0.8f, 1.2f, Build.Anim("bloom", 2)).gameObject.AddComponent<flowerBehaviour>();
 		set.AddComponent<flowerSetBehaviour>();
 
 		if (f == 3) {
