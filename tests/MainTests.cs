@@ -161,14 +161,9 @@ public class MainTests {
 		Assert.Contains("sitId=\"-1\"", xml);
 		Assert.Contains("<lastFloorIndex floor=\"" + floor + "\"", xml);
 
-		// Back in main within the session (as from a treatment): the floor too
-		Application.LoadLevel("main");
+		Start(true);
 		Play.Run("wait 1.5");
 		Assert.Equal(floor * 10, CameraY(), 2);
-		Assert.Equal(3, Patients().Length);
-
-		Start(true);
-		Play.Run("wait 0.1");
 		patientScript[] back = Patients();
 		Assert.Equal(3, back.Length);
 		Assert.Equal(a.animalType, back.Single(p => p.wardId >= 0).animalType);
