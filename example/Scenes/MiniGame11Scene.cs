@@ -49,10 +49,9 @@ public static class MiniGame11Scene {
 	static GameObject Face(string animal) {
 		GameObject face = new GameObject(animal + "FacePrefab");
 		Build.Sprite(face, 40 / 3f, 10, Build.Anim("happy", 6));
-		Build.Box(Build.Obj("bound", face, 0, -0.5f, 0), 4, 1.5f, 0.2f);
-		float[] x = { -1.5f, -0.5f, 0.5f, 1.5f };
-		for (int i = 0; i < x.Length; i++)
-			Build.Box(Build.Obj("tooth" + (i + 1), face, x[i], i % 2 == 0 ? 0.8f : -1.8f, 0), 0.5f, 0.5f, 0.2f);
+		Build.Box(Build.Obj("bound", face, 0, -0.5f, 0), 4, 2.5f, 0.2f);
+		for (int i = 0; i < 4; i++)
+			Build.Box(Build.Obj("tooth" + (i + 1), face, i - 1.5f, i % 2 == 0 ? 0.5f : -1.5f, 0), 0.5f, 0.5f, 0.2f);
 		return face;
 	}
 

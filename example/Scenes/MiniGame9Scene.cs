@@ -14,16 +14,16 @@ public static class MiniGame9Scene {
 		GameObject root = Build.Obj("miniGame9", (Transform)null, 0, 0, 0);
 		root.AddComponent<Game9Initialization>();
 		root.AddComponent<AnimalSounds>();
-		Rigs.Hand("hand", root.transform, new Vector3(4.5f, -3, -3));
-		GameObject cuff = Build.Obj("onHandPump", root, 4.5f, -3, -3);
+		Rigs.Hand("hand", root.transform, new Vector3(5.2f, 0.5f, -3));
+		GameObject cuff = Build.Obj("onHandPump", root, 5.2f, 0.5f, -3);
 		Build.Art(cuff, 1.5f, 1);
 		Build.Box(cuff, 1.5f, 1, 0.2f);
 		Build.Art(Build.Obj("MiniGame9Background", root, 0, 0, 2), 14, 10);
 		Build.Art(Build.Obj("blanket", root, 0, -3.5f, 0.3f), 14, 3);
 		Build.Obj("animalPoint", root, 0, 0, 0);
-		Build.Obj("animalMarker", root, 0, -5, 0);
+		Build.Obj("animalMarker", root, 0, -3.5f, 0);
 		Build.Art(Build.Obj("point", root, 0, 0, 0.5f), 0.6f, 0.6f);
-		Build.Sprite(Build.Obj("bandage", root, -2, -2.5f, -0.3f), 1.5f, 1, Build.Anim("cuff", 3));
+		Build.Sprite(Build.Obj("bandage", root, 3.1f, -4, -0.3f), 1.5f, 1, Build.Anim("cuff", 3));
 
 		GameObject pump = Build.Obj("pump", root, 0, 0, -0.5f);
 		pump.AddComponent<Game9Behaviour>();
