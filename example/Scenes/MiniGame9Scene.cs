@@ -23,15 +23,16 @@ public static class MiniGame9Scene {
 		Build.Obj("animalPoint", root, 0, 0, 0);
 		Build.Obj("animalMarker", root, 0, -3.5f, 0);
 		Build.Art(Build.Obj("point", root, 0, 0, 0.5f), 0.6f, 0.6f);
+		// The cuff on the wrist, where the scaled head's WristInterface lies (the Sheep's 0.7 lower)
 		Build.Sprite(Build.Obj("bandage", root, 3.1f, -4, -0.3f), 1.5f, 1, Build.Anim("cuff", 3));
 
 		GameObject pump = Build.Obj("pump", root, 0, 0, -0.5f);
 		pump.AddComponent<Game9Behaviour>();
 		pump.AddComponent<SphereCollider>().radius = 1;
 		Build.Audio(pump, "pump", 0.3f);
-		Build.Sprite(Build.Obj("bulge", pump, -1, -1, 0), 1, 1, Build.Anim("pressed", 3));
-		Build.Art(Build.Obj("PinAxis", pump, 0.5f, 1.5f, -0.1f), 0.1f, 1);
-		Build.Sprite(Build.Obj("Air", pump, 1, 0, -0.1f), 1, 1, Build.Anim("puff", 8)).renderer.enabled = false;
+		Build.Sprite(Build.Obj("bulge", pump, 0, 0, 0), 1, 1, Build.Anim("pressed", 3));
+		Build.Art(Build.Obj("PinAxis", pump, -1.2f, 1.2f, -0.1f), 0.1f, 1);
+		Build.Sprite(Build.Obj("Air", pump, 0.8f, 0.6f, -0.1f), 1, 1, Build.Anim("puff", 8)).renderer.enabled = false;
 
 		Build.Effect("effect", root.transform, 0, 0, -1, "cheer");
 	}
