@@ -43,7 +43,7 @@ public static class MiniGame7Scene {
 		Build.Box(magnet, 1, 6, 1).center = new Vector3(0, 2.5f, 0);
 		Rigidbody mb = magnet.AddComponent<Rigidbody>();
 		mb.useGravity = false;
-		mb.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
+		mb.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
 		Build.Audio(magnet, "clank", 0.5f);
 		magnet.AddComponent<MagnetScript>();
 
