@@ -20,8 +20,7 @@ public static class Play {
 	/// <summary>keepFolder: start again with the same save folder, as a second start of the game.</summary>
 	public static void Open(string scene, bool keepFolder = false) {
 		Host.Reset();
-		ResetStatics(typeof(MainGameScript).Assembly);
-		ResetStatics(typeof(PackedSprite).Assembly);
+		ResetStatics();
 		if (!keepFolder || Folder == null) {
 			Folder = Path.Combine(Path.GetTempPath(), "hospital-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
@@ -46,13 +45,21 @@ public static class Play {
 		return Lines.Exists(l => l.Contains(text));
 	}
 
-	static void ResetStatics(Assembly assembly) {
-		foreach (Type t in assembly.GetTypes()) {
-			if (t.ContainsGenericParameters) continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+	static Dictionary<FieldInfo, object> initial;
+
+	/// <summary>The game's and the plugins' statics back to what they were before the first test ran.</summary>
+	static void ResetStatics() {
+		if (initial == null) {
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Assembly assembly in new[] { typeof(MainGameScript).Assembly, typeof(PackedSprite).Assembly }) {
+				foreach (Type t in assembly.GetTypes()) {
+					if (t.ContainsGenericParameters) continue;
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+						if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+					}
+				}
 			}
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
 		}
+		foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, pair.Value);
 	}
 }
