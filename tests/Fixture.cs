@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +20,7 @@ public static class Play {
 	/// <summary>keepFolder: start again with the same save folder, as a second start of the game.</summary>
 	public static void Open(string scene, bool keepFolder = false) {
 		Host.Reset();
-		ResetStatics(typeof(MainGameScript).Assembly);
-		ResetStatics(typeof(PackedSprite).Assembly);
+		ResetStatics();
 		if (!keepFolder || Folder == null) {
 			Folder = Path.Combine(Path.GetTempPath(), "hospital-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
@@ -47,22 +45,21 @@ public static class Play {
 		return Lines.Exists(l => l.Contains(text));
 	}
 
-	static void ResetStatics(Assembly assembly) {
-		foreach (Type t in assembly.GetTypes()) {
-			if (t.ContainsGenericParameters) continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			}
-			if (t.TypeInitializer != null) RunAgain(t.TypeInitializer);
-		}
-	}
+	static Dictionary<FieldInfo, object> initial;
 
-	/// <summary>Runs a type initializer again: ConstructorInfo.Invoke does nothing once it has run.</summary>
-	static void RunAgain(ConstructorInfo cctor) {
-		DynamicMethod m = new DynamicMethod("cctor", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
-		ILGenerator il = m.GetILGenerator();
-		il.Emit(OpCodes.Call, cctor);
-		il.Emit(OpCodes.Ret);
-		m.Invoke(null, null);
+	/// <summary>The game's and the plugins' statics back to what they were before the first test ran.</summary>
+	static void ResetStatics() {
+		if (initial == null) {
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Assembly assembly in new[] { typeof(MainGameScript).Assembly, typeof(PackedSprite).Assembly }) {
+				foreach (Type t in assembly.GetTypes()) {
+					if (t.ContainsGenericParameters) continue;
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+						if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+					}
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, pair.Value);
 	}
 }
