@@ -66,7 +66,7 @@ public class XRayGameTests {
 			Play.Run("release");
 			Assert.True(bone.placed);
 			Assert.Equal(Color.white, bone.GetComponent<PackedSprite>().Color);
-			Assert.Equal(0, bone.transform.parent.eulerAngles.z, 3);
+			Assert.Equal(0, bone.transform.parent.rotation.eulerAngles.z, 3);
 		}
 		Assert.True(Play.Printed("playing sounds/voice/Bear happy"));
 		Play.Run("wait 2.1");

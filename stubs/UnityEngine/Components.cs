@@ -9,7 +9,6 @@ namespace UnityEngine
 	/// <summary>An orthographic camera looking along +z from its position.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float depth;
 		public int cullingMask = -1;
@@ -69,7 +68,7 @@ namespace UnityEngine
 		{
 			base.CopyTo(clone);
 			Camera c = (Camera)clone;
-			c.orthographic = orthographic; c.orthographicSize = orthographicSize; c.depth = depth; c.cullingMask = cullingMask;
+			c.orthographicSize = orthographicSize; c.depth = depth; c.cullingMask = cullingMask;
 		}
 	}
 
@@ -253,7 +252,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
 		public float drag;
 		public RigidbodyConstraints constraints;
 
@@ -270,7 +268,6 @@ namespace UnityEngine
 
 		internal void Move()
 		{
-			if (isKinematic) return;
 			if (useGravity) velocity += Physics.gravity * Time.deltaTime;
 			velocity = velocity * (1 / (1 + drag * Time.deltaTime));
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
@@ -282,7 +279,7 @@ namespace UnityEngine
 		internal override void CopyTo(Component clone)
 		{
 			Rigidbody r = (Rigidbody)clone;
-			r.velocity = velocity; r.useGravity = useGravity; r.isKinematic = isKinematic; r.drag = drag; r.constraints = constraints;
+			r.velocity = velocity; r.useGravity = useGravity; r.drag = drag; r.constraints = constraints;
 		}
 	}
 

@@ -292,7 +292,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get { return localRot; } set { localRot = Valid(value); } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return parentTransform == null ? scale : Mul(parentTransform.lossyScale, scale); }
 		}
@@ -309,8 +309,6 @@ namespace UnityEngine
 			set { localRot = parentTransform == null ? Valid(value) : Quaternion.Inverse(parentTransform.rotation) * Valid(value); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -319,7 +317,7 @@ namespace UnityEngine
 			return parentTransform == null ? local : parentTransform.TransformPoint(local);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(localRot) * (p - localPos), scale);

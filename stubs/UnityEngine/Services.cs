@@ -135,7 +135,7 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes { get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; } }
+		byte[] bytes { get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; } }
 
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
