@@ -135,10 +135,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>This collider alone; a ray that starts inside it does not hit it.</summary>
+		/// <summary>This collider alone, if enabled; a ray that starts inside it does not hit it.</summary>
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
+			if (!enabled) return false;
 			Bounds b = bounds;
 			float enter = 0, exit = float.MaxValue;
 			for (int i = 0; i < 3; i++)
