@@ -1,25 +1,8 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Treatments 1-3 (injection, ear scope and bacteria, cream on bumps), the face preview and the heads.</summary>
 public class FaceGameTests {
-
-	/// <summary>A save holding the treated patient (id 0, DataStore's default) in a ward.</summary>
-	static void SavePatient() {
-		File.WriteAllText(Play.DataFile, "<gameData><u/><s/><f/><onWard><Animal0 patientId=\"0\" wardId=\"1\" sitId=\"0\" type=\"Bear\" gameType=\"miniGame1\"/></onWard><l floor=\"0\"/><t/></gameData>");
-	}
-
-	static void AssertCured() {
-		Assert.True(Play.Printed("show True True"));
-		Assert.DoesNotContain("patientId", File.ReadAllText(Play.DataFile));
-		Assert.Null(Play.Find("backbutton"));
-		Assert.False(Play.Printed("[error]"));
-	}
-
-	static string Anim(string name) {
-		return Play.Find(name).GetComponent<PackedSprite>().GetCurAnim().name;
-	}
 
 	/// <summary>Cream over the first bump left: a press, then moves of 0.06 to each side, one blob each.</summary>
 	static void Smear(int blobs) {
@@ -35,10 +18,9 @@ public class FaceGameTests {
 
 	[Fact]
 	public void Injection() {
-		Play.Open("miniGame1");
-		SavePatient();
+		Play.OpenTreatment("miniGame1");
 		Play.Run("wait 1", "tap Syringe", "press Syringe", "wait 0.1", "move liquidSplash(Clone)", "release");
-		Assert.Equal("ouch", Anim("ass"));
+		Assert.Equal("ouch", Play.Anim("ass").name);
 		Play.Run("tap pushbutton", "wait 2.5");
 		Assert.True(Play.Printed("playing sounds/voice/Bear hurt"));
 		Assert.NotNull(Play.Find("pimple(Clone)"));
@@ -46,13 +28,12 @@ public class FaceGameTests {
 		Assert.NotNull(Play.Find("smile(Clone)"));
 		Assert.True(Play.Printed("[sound] bandaidSound bandaid"));
 		Play.Run("wait 3.5");
-		AssertCured();
+		Play.AssertCured();
 	}
 
 	[Fact]
 	public void EarScopeThenBacteria() {
-		Play.Open("miniGame2");
-		SavePatient();
+		Play.OpenTreatment("miniGame2");
 		Play.Run("wait 1.5", "press faceScope", "move earMarker", "release");
 		Assert.Equal("earMarker", Play.Find("pointMark(Clone)").transform.parent.name);
 		Play.Run("wait 1.6");
@@ -64,13 +45,12 @@ public class FaceGameTests {
 		}
 		Play.Run("release", "wait 2.1");
 		Assert.False(Play.Find("scopemodel").renderer.enabled);
-		AssertCured();
+		Play.AssertCured();
 	}
 
 	[Fact]
 	public void CreamOnBumps() {
-		Play.Open("miniGame3");
-		SavePatient();
+		Play.OpenTreatment("miniGame3");
 		Play.Run("wait 1.5", "tap ointment");
 		GameObject bump = Play.Find("bump(Clone)");
 		Smear(2);
@@ -79,33 +59,33 @@ public class FaceGameTests {
 		Assert.Equal(2, bump.GetComponent<PackedSprite>().GetCurAnim().GetCurPosition());
 		Smear(3);
 		Assert.True(bump == null);
-		Assert.Equal("right", Anim("Mouth"));
+		Assert.Equal("right", Play.Anim("Mouth").name);
 		Assert.True(Play.Printed("playing sounds/voice/Bear satisfied"));
 		// The cured bump's cream now lies far from every bump: the wrong face and a curious voice.
 		Play.Run("wait 6.5");
-		Assert.Equal("wrong", Anim("Mouth"));
+		Assert.Equal("wrong", Play.Anim("Mouth").name);
 		Assert.True(Play.Printed("playing sounds/voice/Bear curious"));
 		CureAllBumps();
 		Play.Run("wait 0.1");
-		Assert.Equal("recovered", Anim("Mouth"));
+		Assert.Equal("recovered", Play.Anim("Mouth").name);
 		Assert.True(Play.Printed("playing sounds/voice/Bear happy"));
 		Play.Run("wait 3.1");
-		AssertCured();
+		Play.AssertCured();
 	}
 
 	[Fact]
 	public void FacePreview() {
 		Play.Open("animationtest");
 		Play.Run("wait 0.5");
-		Assert.Equal("normal", Anim("EyeLeft"));
+		Assert.Equal("normal", Play.Anim("EyeLeft").name);
 		Play.Run("wait 4");
-		Assert.Equal("right", Anim("eyeAnimationLeft"));
+		Assert.Equal("right", Play.Anim("eyeAnimationLeft").name);
 		Play.Run("wait 4");
-		Assert.Equal("wrong", Anim("eyeAnimationLeft"));
+		Assert.Equal("wrong", Play.Anim("eyeAnimationLeft").name);
 		Play.Run("wait 4");
-		Assert.Equal("recovered", Anim("eyeAnimationLeft"));
+		Assert.Equal("recovered", Play.Anim("eyeAnimationLeft").name);
 		// Each head took its own animal's branch: the elephant's own sprite, the monkey's hair.
-		Assert.Equal("recovered", Anim("Head-Elephant(Clone)"));
+		Assert.Equal("recovered", Play.Anim("Head-Elephant(Clone)").name);
 		Assert.True(Play.Find("HairRecovery").renderer.enabled);
 		Assert.False(Play.Printed("[error]"));
 	}
@@ -123,7 +103,7 @@ public class FaceGameTests {
 			Play.Run("wait 1.5", "tap ointment");
 			CureAllBumps();
 			Play.Run("wait 0.1");
-			Assert.Equal("recovered", Anim("eyeAnimationLeft"));
+			Assert.Equal("recovered", Play.Anim("eyeAnimationLeft").name);
 			Assert.True(Play.Printed("playing sounds/voice/" + a + " happy"));
 			Assert.False(Play.Printed("[error]"), a + ": " + string.Join("\n", Play.Lines));
 		}

@@ -33,6 +33,28 @@ public static class Play {
 		Commands.Open(scene);
 	}
 
+	/// <summary>Opens a treatment for this animal, with the treated patient (id 0) saved in a ward.</summary>
+	public static void OpenTreatment(string scene, MiniGameAnimal animal = MiniGameAnimal.Bear) {
+		Open("empty");
+		DataStore.GetInstance().AnimalType = animal;
+		File.WriteAllText(DataFile, "<gameData><u/><s/><f/><onWard><Animal0 patientId=\"0\" wardId=\"1\" sitId=\"0\" type=\""
+			+ animal + "\" gameType=\"" + scene + "\"/></onWard><l floor=\"0\"/><t/></gameData>");
+		Commands.Open(scene);
+	}
+
+	/// <summary>The treatment ended: recovery shown, the back button gone, the cure saved, no error.</summary>
+	public static void AssertCured() {
+		Assert.True(Printed("show True True"));
+		Assert.DoesNotContain("patientId", File.ReadAllText(DataFile));
+		Assert.Null(Find("backbutton"));
+		Assert.False(Printed("[error]"));
+	}
+
+	/// <summary>The current sprite animation of an object.</summary>
+	public static UVAnimation Anim(string name) {
+		return Find(name).GetComponent<PackedSprite>().GetCurAnim();
+	}
+
 	public static void Run(params string[] commands) {
 		foreach (string c in commands) Commands.Run(c);
 	}

@@ -1,45 +1,25 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Treatments 9-11 (blood pressure, eye drops, teeth) and the stethoscope game (miniGame4).</summary>
 public class HeadGameTests {
 
-	/// <summary>Opens the scene for this animal, with the treated patient (id 0) saved in a ward.</summary>
-	static void Open(string scene, MiniGameAnimal animal) {
-		Play.Open("empty");
-		DataStore.GetInstance().AnimalType = animal;
-		File.WriteAllText(Play.DataFile, "<gameData><u/><s/><f/><onWard><Animal0 patientId=\"0\" wardId=\"1\" sitId=\"0\" type=\"" + animal + "\" gameType=\"" + scene + "\"/></onWard><l floor=\"0\"/><t/></gameData>");
-		Commands.Open(scene);
-	}
-
 	static void AssertCured(MiniGameAnimal animal) {
 		Assert.True(Play.Printed("playing sounds/voice/" + animal + " happy"));
-		Assert.True(Play.Printed("show True True"));
-		Assert.DoesNotContain("patientId", File.ReadAllText(Play.DataFile));
-		Assert.Null(Play.Find("backbutton"));
-		Assert.False(Play.Printed("[error]"));
-	}
-
-	static string Anim(string name) {
-		return Play.Find(name).GetComponent<PackedSprite>().GetCurAnim().name;
-	}
-
-	static int Frame(string name) {
-		return Play.Find(name).GetComponent<PackedSprite>().GetCurAnim().GetCurPosition();
+		Play.AssertCured();
 	}
 
 	[Fact]
 	public void BloodPressureEveryAnimal() {
 		foreach (MiniGameAnimal a in System.Enum.GetValues(typeof(MiniGameAnimal))) {
-			Open("miniGame9", a);
+			Play.OpenTreatment("miniGame9", a);
 			Play.Run("wait 1", "press onHandPump", "move WristInterface 1", "release");
 			Assert.Null(Play.Find("point"));
 			Assert.True(Play.Find("bandage").renderer.enabled);
 			Play.Run("press pump", "wait 0.2", "release");
 			Assert.InRange(Play.Find("pump").GetComponent<Game9Behaviour>().angle, -50, -45);
 			for (int i = 0; i < 12 && !Play.Printed(" happy"); i++) Play.Run("press pump", "wait 0.2", "release");
-			Assert.Equal(2, Frame("bandage"));
+			Assert.Equal(2, Play.Anim("bandage").GetCurPosition());
 			Play.Run("wait 2.1");
 			AssertCured(a);
 		}
@@ -48,11 +28,11 @@ public class HeadGameTests {
 	[Fact]
 	public void EyeDropsEveryAnimal() {
 		foreach (MiniGameAnimal a in System.Enum.GetValues(typeof(MiniGameAnimal))) {
-			Open("miniGame10", a);
+			Play.OpenTreatment("miniGame10", a);
 			Play.Run("wait 1", "press tube", "move EyeLeft 0.5", "wait 1.6");
 			Assert.Equal(1, Play.Find("EyeLeft").GetComponent<EyeBehaviour1>().eyedropsCount);
 			Play.Run("wait 3.2");
-			Assert.Equal("normal", Anim("EyeLeft"));
+			Assert.Equal("normal", Play.Anim("EyeLeft").name);
 			Assert.Null(Play.Find("tearleft"));
 			Play.Run("move EyeRight 0.5", "wait 4.8", "release", "wait 2.1");
 			Assert.Null(Play.Find("tearright"));
@@ -62,7 +42,7 @@ public class HeadGameTests {
 
 	[Fact]
 	public void Teeth() {
-		Open("miniGame11", MiniGameAnimal.Cat);
+		Play.OpenTreatment("miniGame11", MiniGameAnimal.Cat);
 		Play.Run("wait 1", "tap floss", "press tooth1", "move tooth2 0.3", "move tooth3 0.3", "move tooth4 0.3");
 		Assert.NotNull(Play.Find("floss"));
 		Play.Run("move bound 0.3", "release", "wait 1");
@@ -79,15 +59,15 @@ public class HeadGameTests {
 
 	[Fact]
 	public void StethoscopeAndHeartMonitor() {
-		Open("miniGame4", MiniGameAnimal.Dog);
+		Play.OpenTreatment("miniGame4", MiniGameAnimal.Dog);
 		Play.Run("wait 1", "tap stethoscope", "press heart", "move lung 0.5", "move stomach 0.5", "release");
 		Assert.True(Play.Printed("[sound] miniGame4 stomach"));
-		Assert.Equal("irregular", Anim("heart"));
+		Assert.Equal("irregular", Play.Anim("heart").name);
 		Play.Run("tap heart", "wait 0.1");
 		Assert.Null(Play.Find("heart"));
 		for (int i = 0; i < 80 && !Play.Printed(" happy"); i++) Play.Run("tap flashButton", "wait 0.4");
 		Assert.Equal(4, Play.Lines.FindAll(l => l.Contains("voice/Dog satisfied")).Count);
-		Assert.Equal("happy", Anim("animalChair"));
+		Assert.Equal("happy", Play.Anim("animalChair").name);
 		Play.Run("wait 3.1");
 		AssertCured(MiniGameAnimal.Dog);
 	}

@@ -9,35 +9,35 @@ using Xunit;
 /// </summary>
 public class MainTests {
 	/// <summary>Opens main, lets the intro end and taps Play; the camera reaches the hall in 2 s.</summary>
-	public static void Start(bool keepFolder = false) {
+	internal static void Start(bool keepFolder = false) {
 		Play.Open("main", keepFolder);
 		Play.Run("wait 12", "tap playbutton");
 	}
 
-	public static patientScript[] Patients() {
+	internal static patientScript[] Patients() {
 		return (patientScript[])Object.FindObjectsOfType(typeof(patientScript));
 	}
 
 	/// <summary>Play, the first patient arrives (3 s), the door seats it.</summary>
-	public static patientScript Seated() {
+	internal static patientScript Seated() {
 		Start();
 		Play.Run("wait 4", "tap hall/door", "wait 2");
 		return Patients().Single(p => p.sitId == 0);
 	}
 
 	/// <summary>Then a tap on it takes it to a bed; the camera is on that floor.</summary>
-	public static patientScript Bedded() {
+	internal static patientScript Bedded() {
 		patientScript p = Seated();
 		Play.Run("tap " + p.name, "wait 1.5");
 		return Patients().Single(b => b.wardId >= 0);
 	}
 
 	/// <summary>A drag up the screen: the camera goes one floor up.</summary>
-	public static void ScrollUp() {
+	internal static void ScrollUp() {
 		Play.Run("press 300 650", "move 300 50 0.5", "release", "wait 1.5");
 	}
 
-	public static float CameraY() { return Camera.main.transform.position.y; }
+	internal static float CameraY() { return Camera.main.transform.position.y; }
 
 	[Fact]
 	public void IntroPlaysThenPlayButtonStartsTheGame() {
@@ -48,7 +48,7 @@ public class MainTests {
 		Assert.True(Play.Find("startanimation").animation.IsPlaying("intro"));
 		Play.Run("wait 11");
 		Assert.True(Play.Printed("[sound] helicopter airscrew"));
-		Assert.Equal("stop", Play.Find("helicopter/rotor").GetComponent<PackedSprite>().GetCurAnim().name);
+		Assert.Equal("stop", Play.Anim("helicopter/rotor").name);
 		Play.Run("tap playbutton");
 		Assert.True(Play.Printed("start game"));
 		Assert.True(building.GetComponent<MainGameScript>().enabled && building.GetComponent<BuildingScrollBehaviour>().enabled);
@@ -67,7 +67,7 @@ public class MainTests {
 		Assert.Equal("platform", first.transform.parent.name);
 		Assert.True(Play.Printed("[sound] doorBellSound door bell"));
 		Assert.True(Play.Find("elevator").animation.IsPlaying("elevatorGoDownAnimation"));
-		Assert.Equal(1, Play.Find("elevator/light").GetComponent<PackedSprite>().GetCurAnim().GetCurPosition());
+		Assert.Equal(1, Play.Anim("elevator/light").GetCurPosition());
 		Play.Run("wait 6");
 		Assert.Single(Patients());
 		Play.Run("tap hall/door", "wait 6");

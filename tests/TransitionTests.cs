@@ -13,7 +13,7 @@ public class TransitionTests {
 		"release", "tap pushbutton", "wait 3.5", "press band", "wait 0.1", "move pimple(Clone)", "release", "wait 3.5" };
 
 	/// <summary>Main with this save; the intro, then Play, the camera snaps to the hall.</summary>
-	static void Main(string onWard, string stickers = "") {
+	static void OpenMain(string onWard, string stickers = "") {
 		Play.Open("main");
 		File.WriteAllText(Play.DataFile, "<GameData><UserStatistics/><Stickers>" + stickers + "</Stickers><onFloor/><onWard>"
 			+ onWard + "</onWard><lastFloorIndex floor=\"0\"/><trash/></GameData>");
@@ -35,7 +35,7 @@ public class TransitionTests {
 
 	/// <summary>Main with a Bear in bed on story 1; tap it and wait for the treatment.</summary>
 	static void IntoTreatment() {
-		Main(Ward("Bear", 0));
+		OpenMain(Ward("Bear", 0));
 		Up();
 		Play.Run("tap WardBear(Clone)", "tap WardBear(Clone)", "wait 3.5");
 	}
@@ -91,7 +91,7 @@ public class TransitionTests {
 
 	[Fact]
 	public void ThirdCureOpensTheBookToPlaceASticker() {
-		Main(Ward("Bear", 0) + Ward("Cat", 1) + Ward("Dog", 2));
+		OpenMain(Ward("Bear", 0) + Ward("Cat", 1) + Ward("Dog", 2));
 		Up();
 		Play.Run("tap WardBear(Clone)", "wait 3.5");
 		Play.Run(Cure);
@@ -102,7 +102,7 @@ public class TransitionTests {
 		Play.Run("tap WardDog(Clone)", "wait 3.5");
 		Play.Run(Cure);
 		Play.Run("wait 2");
-		int[] frames = Enumerable.Range(1, 4).Select(i => Play.Find("reward" + i).GetComponent<PackedSprite>().GetCurAnim().GetCurPosition()).ToArray();
+		int[] frames = Enumerable.Range(1, 4).Select(i => Play.Anim("reward" + i).GetCurPosition()).ToArray();
 		Assert.Equal(4, frames.Distinct().Count());
 		Play.Run("press reward1", "move 512 384 0.3", "release");
 		Assert.Equal("console", Play.Find("reward1").transform.parent.name);
@@ -116,7 +116,7 @@ public class TransitionTests {
 
 	[Fact]
 	public void BillboardBookMovesAndDeletesSavedStickers() {
-		Main("", "<s frame=\"3\" x=\"997\" y=\"0.5\" z=\"-2\"/><s frame=\"5\" x=\"1002\" y=\"-1\" z=\"-2\"/>");
+		OpenMain("", "<s frame=\"3\" x=\"997\" y=\"0.5\" z=\"-2\"/><s frame=\"5\" x=\"1002\" y=\"-1\" z=\"-2\"/>");
 		Play.Run("tap hall/billboard", "wait 1.5", "press 512 600", "move 512 300 0.5", "release");
 		Assert.Equal(0, Camera.main.transform.position.y);
 		Play.Run("press BookRewardPrefab(Clone)", "move BookPrefab(Clone)/trashbin 0.3", "release", "wait 0.1");

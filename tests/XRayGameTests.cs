@@ -1,21 +1,9 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Treatments 5-8: the suitcase, the bones, the magnet and the flower against the bugs.</summary>
 public class XRayGameTests {
-
-	static void SavePatient(string game) {
-		File.WriteAllText(Play.DataFile, "<gameData><u/><s/><f/><onWard><Animal0 patientId=\"0\" wardId=\"1\" sitId=\"0\" type=\"Bear\" gameType=\"" + game + "\"/></onWard><l floor=\"0\"/><t/></gameData>");
-	}
-
-	static void AssertCured() {
-		Assert.True(Play.Printed("show True True"));
-		Assert.DoesNotContain("patientId", File.ReadAllText(Play.DataFile));
-		Assert.Null(Play.Find("backbutton"));
-		Assert.False(Play.Printed("[error]"));
-	}
 
 	/// <summary>A typed move to screen pixels over s seconds.</summary>
 	static string Move(Vector3 p, float s) {
@@ -43,7 +31,7 @@ public class XRayGameTests {
 		}
 		Assert.Null(Play.Find("teddy"));
 		Assert.True(Play.Printed("[sound] suitcase suitcase packed"));
-		Assert.Equal("packed", Play.Find("background").GetComponent<PackedSprite>().GetCurAnim().name);
+		Assert.Equal("packed", Play.Anim("background").name);
 		Assert.Null(Play.Find("backbutton"));
 		Play.Run("wait 1.1");
 		Assert.True(Play.Printed("[scene] loading"));
@@ -52,8 +40,7 @@ public class XRayGameTests {
 
 	[Fact]
 	public void BonesTurnedStraight() {
-		Play.Open("miniGame6");
-		SavePatient("miniGame6");
+		Play.OpenTreatment("miniGame6");
 		Play.Run("wait 3.5");
 		GameBoneBehaviour[] bones = (GameBoneBehaviour[])Object.FindObjectsOfType(typeof(GameBoneBehaviour));
 		Assert.Equal(1, bones.Count(b => b.placed));
@@ -70,7 +57,7 @@ public class XRayGameTests {
 		}
 		Assert.True(Play.Printed("playing sounds/voice/Bear happy"));
 		Play.Run("wait 2.1");
-		AssertCured();
+		Play.AssertCured();
 	}
 
 	/// <summary>Turns the wheel clockwise by deg in steps of 15, holds it for a second, lets it go.</summary>
@@ -83,8 +70,7 @@ public class XRayGameTests {
 
 	[Fact]
 	public void MagnetBringsUpTheSwallowedThings() {
-		Play.Open("miniGame7");
-		SavePatient("miniGame7");
+		Play.OpenTreatment("miniGame7");
 		Play.Run("wait 3.5");
 		TurnWheel(300);
 		Assert.True(Play.Find("magnet").transform.position.y < 1.5f);
@@ -98,13 +84,12 @@ public class XRayGameTests {
 		Assert.Null(Play.Find("swallowed2"));
 		Assert.Null(Play.Find("wheel"));
 		Assert.True(Play.Printed("playing sounds/voice/Bear happy"));
-		AssertCured();
+		Play.AssertCured();
 	}
 
 	[Fact]
 	public void FlowerPushedIntoEveryBug() {
-		Play.Open("miniGame8");
-		SavePatient("miniGame8");
+		Play.OpenTreatment("miniGame8");
 		Play.Run("wait 3.5");
 		foreach (string bug in new[] { "bug1", "bug2", "bug3" }) {
 			Play.Run("press " + bug);
@@ -116,6 +101,6 @@ public class XRayGameTests {
 		Assert.True(Play.Printed("game done"));
 		Assert.False(Play.Find("flower/face").GetComponent<PackedSprite>().IsAnimating());
 		Play.Run("wait 2.1");
-		AssertCured();
+		Play.AssertCured();
 	}
 }
