@@ -20,7 +20,10 @@ public class BuildingTests {
 		patientScript bed = MainTests.Bedded();
 		GameObject ward = bed.transform.parent.gameObject;
 		string cheer = "[sound] animalVoice " + bed.animalType + " satisfied";
-		Play.Run("wait 1", "tap " + ward.name);
+		Vector3 at = Host.ScreenPointOf(ward).Value;
+		Play.Run("wait 1", "press " + ward.name, "move " + (at.x + 300) + " " + at.y, "release");
+		Assert.False(Play.Printed("[sound] " + ward.name + " ward"));	// released off the ward
+		Play.Run("tap " + ward.name);
 		Assert.True(Play.Printed("[sound] " + ward.name + " ward"));
 		Assert.Equal(1, ward.GetComponent<PackedSprite>().GetCurAnim().GetCurPosition());
 		Assert.True(Sprite(ward.name + "/smoke").IsAnimating() && Play.Find(ward.name + "/smoke").renderer.enabled);
