@@ -74,11 +74,11 @@ public class TrashAreaScript : MonoBehaviour {
 			spawn();
 		}
     
-    // The single shared timer refills the first empty bin whose Update sees it; a second empty bin
-    // waits for its own timer.
+    // The single shared timer refills every bin still empty when it runs out; it is cleared once
+    // no bin is empty.
     if(Time.time >= nextTime && amounts[id] <= 0){
       amounts[id] = MAX_AMOUNT;
-      nextTime = float.MaxValue;
+      if(!amounts.Exists(a => a <= 0)) nextTime = float.MaxValue;
     }
 	}
 	

@@ -32,6 +32,7 @@ public class BuildingTests {
 		Assert.Equal(2, Count(cheer));
 		Play.Run("wait 1");
 		Assert.Null(Play.Find("WardStarParticles(Clone)"));
+		Assert.False(Play.Find(ward.name + "/smoke").renderer.enabled);
 		Assert.Equal(7, bed.GetComponent<PackedSprite>().GetCurAnim().GetCurPosition());
 		Play.Run("wait 2.5");
 		Assert.Equal(0, bed.GetComponent<PackedSprite>().GetCurAnim().GetCurPosition());
@@ -95,29 +96,43 @@ public class BuildingTests {
 		Assert.True(heli.IsPlaying("helicopterFlyAwayAnimation"));
 	}
 
-	[Fact]
-	public void TrashDraggedIntoTheBinIsEaten() {
-		patientScript bed = MainTests.Bedded();
-		int floor = bed.transform.parent.GetComponent<wardScript>().floor;
-		TrashAreaScript area = Play.Find("story" + floor + "/trash").GetComponent<TrashAreaScript>();
-		System.Func<TrashPieceScript[]> pieces = () => ((TrashPieceScript[])Object.FindObjectsOfType(typeof(TrashPieceScript)))
-			.Where(t => Mathf.Abs(t.transform.position.y - area.transform.position.y) < 1).ToArray();
-		string bin = area.binIndex == 0 ? "frog" : "duck", cheer = "[sound] animalVoice " + bed.animalType + " satisfied";
-		int cheers = Count(cheer);
-		Assert.Equal(4, pieces().Length);
+	static TrashPieceScript[] Pieces(int floor) {
+		float y = Play.Find("story" + floor + "/trash").transform.position.y;
+		return ((TrashPieceScript[])Object.FindObjectsOfType(typeof(TrashPieceScript)))
+			.Where(t => Mathf.Abs(t.transform.position.y - y) < 1).ToArray();
+	}
+
+	/// <summary>Drags the four pieces of this story into its bin, one after another.</summary>
+	static void EmptyBin(int floor) {
 		for (int i = 0; i < 4; i++) {
-			Vector3 at = Host.ScreenPointOf(pieces()[0].gameObject).Value;
+			Vector3 at = Host.ScreenPointOf(Pieces(floor)[0].gameObject).Value;
 			Play.Run("press " + at.x + " " + at.y, "move story" + floor + "/trash 0.5", "wait 0.3");
-			Assert.Equal(3 - i, pieces().Length);
+			Assert.Equal(3 - i, Pieces(floor).Length);
 			Assert.Equal(1, Sprite("story" + floor + "/trash/trashbin").GetCurAnim().GetCurPosition());
 			Play.Run("release", "wait 1");
 		}
+	}
+
+	[Fact]
+	public void TrashDraggedIntoTheBinIsEatenAndEveryEmptyBinRefills() {
+		patientScript bed = MainTests.Bedded();
+		int floor = bed.transform.parent.GetComponent<wardScript>().floor;
+		TrashAreaScript area = Play.Find("story" + floor + "/trash").GetComponent<TrashAreaScript>();
+		string bin = area.binIndex == 0 ? "frog" : "duck", cheer = "[sound] animalVoice " + bed.animalType + " satisfied";
+		int cheers = Count(cheer);
+		Assert.Equal(4, Pieces(floor).Length);
+		EmptyBin(floor);
 		Assert.Equal(floor * 10, MainTests.CameraY(), 2);
 		Assert.Equal(4, Count("[sound] trash " + bin));	// 3 eaten, then the burp
 		Assert.True(Play.Printed("[sound] trash " + bin + " burp"));
 		Assert.Equal(cheers + 1, Count(cheer));
+		// A second bin emptied before the first refills: both refill when the shared timer runs out.
+		int other = floor < 3 ? floor + 1 : floor - 1;
+		Play.Run("press 300 " + (floor < 3 ? 650 : 50), "move 300 " + (floor < 3 ? 50 : 650) + " 0.5", "release", "wait 1.5");
+		EmptyBin(other);
 		Play.Run("wait 20");
-		Assert.Equal(4, pieces().Length);
+		Assert.Equal(4, Pieces(floor).Length);
+		Assert.Equal(4, Pieces(other).Length);
 	}
 
 	[Fact]

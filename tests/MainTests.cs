@@ -51,6 +51,7 @@ public class MainTests {
 		Assert.Equal("stop", Play.Anim("helicopter/rotor").name);
 		Play.Run("tap playbutton");
 		Assert.True(Play.Printed("start game"));
+		Assert.True(Play.Find("startanimation").audio.isPlaying);
 		Assert.True(building.GetComponent<MainGameScript>().enabled && building.GetComponent<BuildingScrollBehaviour>().enabled);
 		Assert.Null(Camera.main.transform.parent);
 		Assert.False(play.collider.enabled);
@@ -69,6 +70,7 @@ public class MainTests {
 		Assert.True(Play.Find("elevator").animation.IsPlaying("elevatorGoDownAnimation"));
 		Assert.Equal(1, Play.Anim("elevator/light").GetCurPosition());
 		Play.Run("wait 6");
+		Assert.Equal(0, Play.Anim("elevator/light").GetCurPosition());
 		Assert.Single(Patients());
 		Play.Run("tap hall/door", "wait 6");
 		patientScript second = Patients().Single(p => p != first);
@@ -161,9 +163,13 @@ public class MainTests {
 		Assert.Contains("sitId=\"-1\"", xml);
 		Assert.Contains("<lastFloorIndex floor=\"" + floor + "\"", xml);
 
+		// The first entry's move to the hall replaces LoadData's move to the saved floor.
 		Start(true);
-		Play.Run("wait 1.5");
-		Assert.Equal(floor * 10, CameraY(), 2);
+		Play.Run("wait 2.5");
+		Assert.Equal(0, CameraY(), 2);
+		Assert.Equal(0, Play.Find("building").GetComponent<BuildingScrollBehaviour>().story);
+		ScrollUp();
+		Assert.Equal(10, CameraY(), 2);
 		patientScript[] back = Patients();
 		Assert.Equal(3, back.Length);
 		Assert.Equal(a.animalType, back.Single(p => p.wardId >= 0).animalType);

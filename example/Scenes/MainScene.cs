@@ -95,7 +95,8 @@ public static class MainScene {
 		// before they start, and before the helicopter looks whether the game has started (E2).
 		GameObject start = Build.Obj("startanimation", (Transform)null, 0, 4 * H, 0);
 		Build.Animation(start, Build.Clip("intro", 10, false, 5f, "playHelicopterFlyInAnimation"));
-		Build.Audio(start, "intro music", 10);
+		// The intro music outlasts the intro, so the Play tap fades it (StartAnimationScript.playGame).
+		Build.Audio(start, "intro music", 60);
 		start.AddComponent<StartAnimationScript>();
 		// Its local pose is the title view (story 4); the intro clip ends there.
 		Camera cam = Build.Camera("Main Camera", start.transform, new Vector3(0, 0, -50), H / 2, 0);
@@ -138,7 +139,10 @@ public static class MainScene {
 			Build.Clip("elevatorGoDownAnimation", 2, false, 0f, "lightOn", 2f, "lightOff"),
 			Build.Clip("elevatorGoUpAnimation", 2, false, 0f, "lightOn", 2f, "lightOff"));
 		el.AddComponent<elevatorBehaviour>();
-		Build.Sprite(Build.Obj("light", el, 0, 2, 0), 0.5f, 0.3f, Build.Anim("light", 2)).gameObject.AddComponent<elevatorLightBehaviour>();
+		// The light's two frames are a still: elevatorLightBehaviour sets the frame (1 lit, 0 dark).
+		UVAnimation light = Build.Anim("light", 2);
+		light.framerate = 0;
+		Build.Sprite(Build.Obj("light", el, 0, 2, 0), 0.5f, 0.3f, light).gameObject.AddComponent<elevatorLightBehaviour>();
 		Build.Obj("platform", el, 0, -0.5f, 0).AddComponent<elevatorPlatformBehaviour>();
 		SpriteButton("door", hall, -3, -1.5f, -2, 2, 3, Build.Anim("open", 5), Build.Anim("close", 5));
 		Button("billboard", hall, -5.3f, 2.5f, -1, 2, 1.5f);
@@ -218,7 +222,10 @@ public static class MainScene {
 		Build.Audio(w, "ward", 0.8f);
 		Build.Obj("bedMarker", w, -2, -1.5f, -1);
 		GameObject smoke = Build.Obj("smoke", w, 0, 0, -0.5f);
-		Build.Sprite(smoke, 3, 3, Build.Anim("smoke", 8));
+		// Each puff hides the smoke at its end.
+		UVAnimation puff = Build.Anim("smoke", 8);
+		puff.onAnimEnd = UVAnimation.ANIM_END_ACTION.Hide;
+		Build.Sprite(smoke, 3, 3, puff);
 		smoke.renderer.enabled = false;
 		smoke.AddComponent<wardSmokeBehaviour>().wardStarParticlesPrefab = Prefab("main/WardStarParticles");
 		Build.Sprite(Build.Obj("button", w, 2.5f, 2, -0.5f), 0.6f, 0.6f, Build.Anim("press", 4)).gameObject.AddComponent<wardButtonBehaviour>();

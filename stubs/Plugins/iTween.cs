@@ -1,5 +1,6 @@
 // Stand-in for the tweening library iTween: MoveTo (position or path), MoveFrom, ScaleTo and AudioTo.
-// Each tween is an iTween component on the tweened object, advanced linearly in its Update; at the end
+// Each tween is an iTween component on the tweened object, advanced linearly in its Update; a new tween
+// stops a running one of the same kind on that object, without its oncomplete. At the end
 // "oncomplete" is sent to "oncompletetarget" (default: the tweened object) with "oncompleteparams".
 using System;
 using System.Collections;
@@ -79,8 +80,10 @@ public class iTween : MonoBehaviour
 		foreach (iTween t in target.GetComponents<iTween>()) t.Cancel();
 	}
 
+	/// <summary>A new tween on target; a running one of the same kind there stops.</summary>
 	static iTween Add(GameObject target, Kind kind, Vector3[] points, Hashtable args)
 	{
+		foreach (iTween running in target.GetComponents<iTween>()) if (running.kind == kind) running.Cancel();
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.points = points;
