@@ -80,13 +80,14 @@ public class FaceGameTests {
 		Assert.Equal("normal", Play.Anim("EyeLeft").name);
 		Play.Run("wait 4");
 		Assert.Equal("right", Play.Anim("eyeAnimationLeft").name);
+		Assert.Equal("right", Play.Anim("Mouth").name);
 		Play.Run("wait 4");
 		Assert.Equal("wrong", Play.Anim("eyeAnimationLeft").name);
+		Assert.Equal("wrong", Play.Anim("Mouth").name);
 		Play.Run("wait 4");
 		Assert.Equal("recovered", Play.Anim("eyeAnimationLeft").name);
-		// Each head took its own animal's branch: the elephant's own sprite, the monkey's hair.
-		Assert.Equal("recovered", Play.Anim("Head-Elephant(Clone)").name);
-		Assert.True(Play.Find("HairRecovery").renderer.enabled);
+		Assert.Equal("recovered", Play.Anim("Mouth").name);
+		Assert.Equal("recovered", Play.Anim("Eyes").name);
 		Assert.False(Play.Printed("[error]"));
 	}
 

@@ -13,7 +13,8 @@ public class HeadGameTests {
 	public void BloodPressureEveryAnimal() {
 		foreach (MiniGameAnimal a in System.Enum.GetValues(typeof(MiniGameAnimal))) {
 			Play.OpenTreatment("miniGame9", a);
-			Play.Run("wait 1", "press onHandPump", "move WristInterface 1", "release");
+			// The cuff dropped on the face first: it can still be taken to the wrist.
+			Play.Run("wait 1", "press onHandPump", "move 300 300 0.5", "release", "press onHandPump", "move WristInterface 1", "release");
 			Assert.Null(Play.Find("point"));
 			Assert.True(Play.Find("bandage").renderer.enabled);
 			Play.Run("press pump", "wait 0.2", "release");

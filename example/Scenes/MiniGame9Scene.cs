@@ -19,9 +19,11 @@ public static class MiniGame9Scene {
 		Build.Art(cuff, 1.5f, 1);
 		Build.Box(cuff, 1.5f, 1, 0.2f);
 		Build.Art(Build.Obj("MiniGame9Background", root, 0, 0, 2), 14, 10);
-		Build.Art(Build.Obj("blanket", root, 0, -3.5f, 0.3f), 14, 3);
-		Build.Obj("animalPoint", root, 0, 0, 0);
-		Build.Obj("animalMarker", root, 0, -3.5f, 0);
+		// The animal and its blanket lie behind the cuff's drag plane (z 0.4), so a dropped cuff is
+		// nearer to the camera than the head's colliders wherever it lies.
+		Build.Art(Build.Obj("blanket", root, 0, -3.5f, 1.3f), 14, 3);
+		Build.Obj("animalPoint", root, 0, 0, 1);
+		Build.Obj("animalMarker", root, 0, -3.5f, 1);
 		Build.Art(Build.Obj("point", root, 0, 0, 0.5f), 0.6f, 0.6f);
 		// The cuff on the wrist, where the scaled head's WristInterface lies (the Sheep's 0.7 lower)
 		Build.Sprite(Build.Obj("bandage", root, 3.1f, -4, -0.3f), 1.5f, 1, Build.Anim("cuff", 3));
