@@ -194,6 +194,7 @@ public class AnimationScript : MonoBehaviour {
 	/// Eyelids are optional on a head; a missing one is skipped.
 	/// </summary>
 	public void ShowEyeLid(){
+		eyelidShown = true;
 		Transform leftEyeLid = transform.Find ("EyelidLeft");
 		Transform rightEyeLid = transform.Find ("EyelidRight");
 
@@ -206,6 +207,7 @@ public class AnimationScript : MonoBehaviour {
 	}
 
 	public void HideEyeLid(){
+		eyelidShown = false;
 		Transform leftEyeLid = transform.Find ("EyelidLeft");
 		Transform rightEyeLid = transform.Find ("EyelidRight");
 		

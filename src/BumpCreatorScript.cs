@@ -36,7 +36,7 @@ public class BumpCreatorScript : MonoBehaviour
 		miniGameAnimal = DataStore.GetInstance ().AnimalType;
 		string animalFilename = miniGameAnimal.ToString ();
 		GameObject animalPrefab = (GameObject)Resources.Load ("heads/Head-" + animalFilename + " Prefab");
-		animalFace = (GameObject)Instantiate (animalPrefab, new Vector3 (0, -0.5f,0), new Quaternion (0, 0, 0, 0));
+		animalFace = (GameObject)Instantiate (animalPrefab, new Vector3 (0, -0.5f,0), Quaternion.identity);
 		animalFace.AddComponent<FaceScript>();
 		Transform dst = GameObject.Find ("animalMarker").transform;
 		animalFace.transform.position = dst.position;
@@ -79,7 +79,7 @@ public class BumpCreatorScript : MonoBehaviour
 			Vector3 position = (Vector3)bumpPosisions [index];
 			// Removing the used entry keeps two bumps from sharing one spot.
 			bumpPosisions.RemoveAt (index);
-			GameObject bumpClone = (GameObject)Instantiate (bumpPrefab, position, new Quaternion (0, 0, 0, 0));
+			GameObject bumpClone = (GameObject)Instantiate (bumpPrefab, position, Quaternion.identity);
 			bumpList.Add (bumpClone);
 		}
 	}

@@ -34,7 +34,7 @@ public class CreateBacteriaScript : MonoBehaviour {
 			// gives x offsets within ±0.8.
 			Vector3 targetPos = new Vector3(transform.position.x + Random.Range(-0.8f,0.8f) * col.bounds.size.x/2, transform.position.y + Random.Range(-0.8f,0.8f) * col.bounds.size.y/2, 0);
 			int id = Random.Range(0, bacterias.Count);
-			Instantiate(bacterias[id], targetPos, new Quaternion());
+			Instantiate(bacterias[id], targetPos, Quaternion.identity);
 			bacterias.RemoveAt(id);
 		}
 	}

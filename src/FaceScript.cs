@@ -238,7 +238,7 @@ public class FaceScript : MonoBehaviour
 			float dist = 100;
 			if (c.Raycast (ray, out hit, dist)) {
 				int index = Random.Range (0, bumpCreamPrefabs.Count);
-				bumpCream = (GameObject)Instantiate (bumpCreamPrefabs [index], new Vector3 (mousePos.x, mousePos.y, mousePosZ), new Quaternion (0, 0, 0, 0));//创造oily
+				bumpCream = (GameObject)Instantiate (bumpCreamPrefabs [index], new Vector3 (mousePos.x, mousePos.y, mousePosZ), Quaternion.identity);//创造oily
 				bumpCream.transform.parent = GameObject.Find ("CreamSet").transform;
 				bumpCream.GetComponent<PackedSprite> ().PlayAnim (0);
 				

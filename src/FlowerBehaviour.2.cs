@@ -88,9 +88,10 @@ public class FlowerBehaviour : MonoBehaviour
         if (directionForce.sqrMagnitude > 1)
             directionForce.Normalize();
         // Only the change in tilt since the last step is applied, so holding the device still adds
-        // no further force.
+        // no further force; the tilt itself is kept for the next step.
         directionForce += -oldDirection;
         rigidbody.AddForce(directionForce * movingUnit);
+        directionForce += oldDirection;
     }
 
     private void MoveFlowerInEditor()

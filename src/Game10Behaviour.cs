@@ -37,8 +37,7 @@ public class Game10Behaviour : MonoBehaviour {
         string animalName = miniGameAnimal.ToString();
 
         GameObject animalTem = (GameObject)Resources.Load("heads/Head-" + animalName + " Prefab");
-        // The all-zero quaternion is not a valid rotation.
-        animal = (GameObject)Instantiate(animalTem, Vector3.zero, new Quaternion(0f, 0f, 0f, 0f));
+        animal = (GameObject)Instantiate(animalTem, Vector3.zero, Quaternion.identity);
         AnimationScript animalScript = animal.GetComponent<AnimationScript>();
         animalScript.showTears();
         animalScript.HideEyeLid();

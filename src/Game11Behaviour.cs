@@ -294,6 +294,7 @@ public class Game11Behaviour : MonoBehaviour {
                 // orthographic view width, which is 2 times size times aspect.
                 scale.x = scale.x * mainCamera.orthographicSize * mainCamera.aspect * 2f / mouth.renderer.bounds.size.x;
                 mouth.transform.localScale = scale;
+                bubbleBounds = mouth.transform.Find("bound").GetComponent<BoxCollider>().bounds;
             }
         }
         if (Time.time - preBugsPresentSoundTime > bugsPresentSountIntervalTime)

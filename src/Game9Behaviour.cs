@@ -113,7 +113,8 @@ public class Game9Behaviour : MonoBehaviour {
 			{
 				togglePumpAnimation(false);
 			}
-            audioSource.Play();
+            if (!audioSource.isPlaying)
+                audioSource.Play();
 		}
 		else
 		{

@@ -46,7 +46,7 @@ public class Game9Initialization : MonoBehaviour
         GameObject animalPrefab = (GameObject)Resources.Load("heads/Head-" + animalName + " Prefab");
 
         Vector3 objPosition = GameObject.Find("animalPoint").transform.position;
-        animal = Instantiate(animalPrefab, objPosition, new Quaternion(0, 0, 0, 0)) as GameObject;
+        animal = Instantiate(animalPrefab, objPosition, Quaternion.identity) as GameObject;
         
         // Scales the head so its rendered width is 7.8 units, whatever the size of the prefab.
         animal.transform.localScale *= 7.8f / animal.transform.renderer.bounds.size.x;

@@ -115,7 +115,7 @@ public class HandAnimationBehaviour : MonoBehaviour
         oldTransform = item.transform.parent;
         item.transform.parent = hand.transform;
         item.transform.localPosition = Vector3.zero;
-        item.transform.localRotation = new Quaternion();
+        item.transform.localRotation = Quaternion.identity;
 
         shown = true;
         inAnimation = true;

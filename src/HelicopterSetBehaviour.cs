@@ -10,6 +10,7 @@ public class HelicopterSetBehaviour : MonoBehaviour {
 	private float timeOfFly;
 	private float timeToFlyBack = 8;
 	private bool isFlying;
+	private float volume;
 	
 	public AudioClip airscrewClip;
 	public AudioClip airscrewClip1;
@@ -89,7 +90,8 @@ public class HelicopterSetBehaviour : MonoBehaviour {
 	}
 	
 	void stopSounds() {
-		// Fades the volume to 0 over 0.8 s before stopping. The volume is not restored here.
+		// Fades the volume to 0 over 0.8 s before stopping; OnSoundFaded restores it.
+		volume = audio.volume;
 		iTween.AudioTo(gameObject, iTween.Hash(
 		"volume", 0,
 		"time", 0.8f,
@@ -100,6 +102,7 @@ public class HelicopterSetBehaviour : MonoBehaviour {
 	
 	void OnSoundFaded() {
 		audio.Stop();
+		audio.volume = volume;
 	}
 
 	public void setTimeOfFly()

@@ -37,12 +37,13 @@ public class HomeButtonBehaviour : MonoBehaviour
 	
 	public void GoDownStairs()
 	{
+		bool scrollEnabledAtEnd = scrollingWasDisabled;
 		if(scrollingWasDisabled)
 		{
 			scrollingWasDisabled = false;
 		}
 		
-		MoveCameraTo(3, 1.0f, true);
+		MoveCameraTo(3, 1.0f, scrollEnabledAtEnd);
 	}
 		
 	private void MoveCameraTo(int position, float time, bool scrollEnabledAtEnd)

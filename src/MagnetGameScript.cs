@@ -34,12 +34,13 @@ public class MagnetGameScript : MonoBehaviour
         {
             Debug.Log("destroying");
             showObstructionDestruction(pr);
+            pr.gameObject.active = false;
             Destroy(pr.gameObject);
 
-            // Destroy is deferred to the end of the frame, so the object just destroyed is still
-            // found here; a count of 1 means it was the last.
+            // Destroy is deferred to the end of the frame, but an inactive object is not found, so
+            // one touched earlier in the same step is not counted; a count of 0 means it was the last.
             ObstructionScript[] prs = (ObstructionScript[])FindObjectsOfType(typeof(ObstructionScript));
-            if (prs.Length == 1)
+            if (prs.Length == 0)
             {
                 endGame();
                 animalSounds.playSound(DataStore.GetInstance().AnimalType, AnimalSounds.AnimalSound.happy);

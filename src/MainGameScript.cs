@@ -555,6 +555,8 @@ public class MainGameScript : MonoBehaviour
             if (animalList.Count == 0)
             {
                 resetAnimalList();
+                // The new patient does not exist yet, so the reset cannot see its animal.
+                animalList.Remove(mga);
             }
 
             UnityEngine.Object animal = Resources.Load("main/animals/Main" + Enum.GetName(typeof(MiniGameAnimal), mga) + "Prefab");

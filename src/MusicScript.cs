@@ -36,6 +36,8 @@ public class MusicScript : MonoBehaviour {
 
 	void tryPlay(){
 		if(!inited) return;
+		// A source still fading out from an earlier change is dropped.
+		if(oldSource) Destroy(oldSource);
 		oldSource = currentSource;
 		if(oldSource!=null){
 			// Stops looping so the old clip can end during its fade.

@@ -128,6 +128,7 @@ public class RecoveryAnimationScript : MonoBehaviour
         {
             LoadingScreenScript.nextScene = "main";
             Application.LoadLevelAdditive( "loading" );
+            ended = true;
             return;
         }
 

@@ -339,7 +339,7 @@ public class SyringeBehaviour : MonoBehaviour {
 			transform.root.Find("PandaHandPrefab").GetComponent<HandAnimationBehaviour>().HideHand();
 			transform.parent = oldParent;
 			Vector3 pos = transform.position;
-			transform.rotation = new Quaternion();
+			transform.rotation = Quaternion.identity;
 			pos.z = targetPoint.z  - 0.1f;
 			transform.position = pos;
 		}else if(state == Game1State.bandInHand && touch.source.name == band.name) {
@@ -347,7 +347,7 @@ public class SyringeBehaviour : MonoBehaviour {
 			transform.root.Find("PandaHandPrefab").GetComponent<HandAnimationBehaviour>().HideHand();
 			band.transform.parent = oldParent;
 			Vector3 pos = band.transform.position;
-			band.transform.rotation = new Quaternion();
+			band.transform.rotation = Quaternion.identity;
 			pos.z = targetPoint.z  - 0.1f;
 			band.transform.position = pos;
 			

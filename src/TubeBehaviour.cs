@@ -149,7 +149,7 @@ public class TubeBehaviour : MonoBehaviour
         float rayDistance = 100.0f;
         if (eyeBoxCollider.Raycast(r, out rh, rayDistance))
         {
-            GameObject eyedrop = (GameObject)Instantiate(eyedropPrefab, new Vector3(transform.position.x, transform.position.y - 0.15f, transform.position.z), new Quaternion(0, 0, 0, 0));
+            GameObject eyedrop = (GameObject)Instantiate(eyedropPrefab, new Vector3(transform.position.x, transform.position.y - 0.15f, transform.position.z), Quaternion.identity);
 
             eyedrop.GetComponent<PackedSprite>().PlayAnim(0);
             this.GetComponent<PackedSprite>().PlayAnim(0);
@@ -205,7 +205,7 @@ public class TubeBehaviour : MonoBehaviour
             if (Time.time - eyedropPreTime > 1.5f)
             {
                 eyedropPreTime = Time.time;
-                GameObject eyedrop = (GameObject)Instantiate(eyedropPrefab, new Vector3(transform.position.x, transform.position.y - 0.15f, transform.position.z), new Quaternion(0, 0, 0, 0));
+                GameObject eyedrop = (GameObject)Instantiate(eyedropPrefab, new Vector3(transform.position.x, transform.position.y - 0.15f, transform.position.z), Quaternion.identity);
 
                 eyedrop.GetComponent<PackedSprite>().PlayAnim(0);
                 this.GetComponent<PackedSprite>().PlayAnim(0);

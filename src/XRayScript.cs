@@ -22,9 +22,9 @@ public class XRayScript : MonoBehaviour
     void Update()
     {
         // Runs once after play(): the first frame the animation is no longer playing tears down
-        // the X-ray and restores the camera. Before play() is called Start has stopped the
-        // animation, so this also fires early on the first frame.
-        if(!done && !animation.isPlaying)
+        // the X-ray and restores the camera. Before play() there is no animal, so nothing is torn
+        // down early.
+        if(!done && animal != null && !animation.isPlaying)
         {
             done = true;
             Camera.mainCamera.cullingMask = oldMask;

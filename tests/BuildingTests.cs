@@ -82,6 +82,7 @@ public class BuildingTests {
 		Play.Run("tap HomeButton", "wait 1.5", "tap helicopter");
 		Animation heli = Play.Find("helicopter").animation;
 		Assert.True(heli.IsPlaying("helicopterFlyAwayAnimation"));
+		Assert.Equal(1, heli.audio.volume);	// the fade at the end of the fly-in is undone
 		Play.Run("wait 4.1");
 		Assert.True(Play.Printed("[sound] helicopter helicopter fly away"));
 		Assert.False(heli.isPlaying || Play.Find("helicopter/shadow").renderer.enabled);

@@ -76,6 +76,7 @@ public class TransitionTests {
 		Assert.False(Play.Printed("[scene] loading"));
 		Play.Run("wait 4");
 		Assert.Equal("[scene] main", Play.Lines.Last(l => l.StartsWith("[scene]")));
+		Assert.Equal(1, Count("[scene] loading"));
 	}
 
 	[Fact]

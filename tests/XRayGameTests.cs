@@ -88,6 +88,20 @@ public class XRayGameTests {
 	}
 
 	[Fact]
+	public void MagnetBringsUpTwoThingsInOneStep() {
+		Play.OpenTreatment("miniGame7");
+		// The two things lie together, so they reach the exit in the same physics step.
+		Play.Find("swallowed2").transform.position = Play.Find("swallowed1").transform.position;
+		Play.Run("wait 3.5");
+		TurnWheel(300);
+		for (int i = 0; i < 30 && Play.Find("wheel") != null; i++) Play.Run("wait 0.5");
+		Play.Run("wait 2.6");
+		Assert.Null(Play.Find("swallowed1"));
+		Assert.Null(Play.Find("swallowed2"));
+		Play.AssertCured();
+	}
+
+	[Fact]
 	public void FlowerPushedIntoEveryBug() {
 		Play.OpenTreatment("miniGame8");
 		Play.Run("wait 3.5");

@@ -99,7 +99,7 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		// The all-zero quaternion (new Quaternion()) is used by callers as a rotation: it counts as identity.
+		// The all-zero quaternion (new Quaternion(), a struct's default) counts as identity as a rotation.
 		Quaternion Rot { get { return x == 0 && y == 0 && z == 0 && w == 0 ? identity : this; } }
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
