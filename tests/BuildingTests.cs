@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The main building's toys (issue 4): wards, radio, window, flowers, fan, the doctor, the
+/// The main building's toys: wards, radio, window, flowers, fan, the doctor, the
 /// helicopter, trash bins and the debug level buttons.
 /// </summary>
 public class BuildingTests {

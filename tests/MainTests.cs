@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The main building (issue 3): start screen, patient arrival, door, bed, scrolling and the home
+/// The main building: start screen, patient arrival, door, bed, scrolling and the home
 /// buttons, music, save and load.
 /// </summary>
 public class MainTests {

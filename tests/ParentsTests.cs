@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The for-parents page and the promotion screen of main (issue 9), with the game-server stand-in
+/// The for-parents page and the promotion screen of main, with the game-server stand-in
 /// answering in-process as the proxy of the game's fixed host name.
 /// </summary>
 public class ParentsTests {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Into a treatment and back (issue 5): loading screen, back button, recovery animation, cure saved,
+/// Into a treatment and back: loading screen, back button, recovery animation, cure saved,
 /// sticker book in add and view mode.
 /// </summary>
 public class TransitionTests {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// `animationtest`, the face preview (SCENES.md §19): the head of DataStore's animal (the default one
+/// `animationtest`, the face preview: the head of DataStore's animal (the default one
 /// when the scene is opened directly), and one object with AnimationScriptTest. AnimationScript finds
 /// the head's parts by name in the whole scene, so the scene holds one head.
 /// </summary>

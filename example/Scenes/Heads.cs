@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The animal heads `heads/Head-&lt;Animal&gt; Prefab` (SCENES.md §20 HEAD, without FaceScript: F7) and
-/// the ear glow `pointMark`. A head is 5 x 5 units around its origin, its bottomMarker at the chin.
+/// The animal heads `heads/Head-&lt;Animal&gt; Prefab` (without FaceScript: the cream round adds its
+/// own) and the ear glow `pointMark`. A head is 5 x 5 units around its origin, its bottomMarker at
+/// the chin.
 /// </summary>
 public static class Heads {
 

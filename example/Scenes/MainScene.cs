@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Scene `main` (SCENES.md §3): the start screen with the camera, then the building — the hall
+/// Scene `main`: the start screen with the camera, then the building — the hall
 /// (story 0), three ward stories and the roof (story 4) — and the resources main loads: patients,
 /// ward patients, voices, and the prefabs its fields hold (music, trash piece, particles).
 /// One story is H units high; the camera shows one story (orthographicSize H/2) from z = -50.

@@ -22,8 +22,8 @@ public static class MiniGame10Scene {
 		Build.Obj("animalMarker", root, 0, -4, 0);
 		Rigs.Hand("tubeHand", root.transform, new Vector3(4.5f, -3, -3));
 
-		// Nothing in the game moves the state to Curing, so it is set here (F3). TubeBehaviour takes
-		// its position as the lower-left corner (F26): the collider is shifted to match.
+		// Nothing in the game moves the state to Curing, so it is set here. TubeBehaviour takes
+		// its position as the lower-left corner: the collider is shifted to match.
 		GameObject tube = Build.Obj("tube", root, 4.5f, -3, -3);
 		tube.AddComponent<Game10Behaviour>().state = Game10Behaviour.Game10State.Curing;
 		tube.AddComponent<TubeBehaviour>().eyedropPrefab = (GameObject)Resources.Load("miniGame10/eyedrop");

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame1, the injection (SCENES.md §8), and its resources `miniGame1/...`. The ass is put by the
+/// miniGame1, the injection, and its resources `miniGame1/...`. The ass is put by the
 /// code at root-local (20.76, camera bottom, 23); the camera looks at it from z 13. Each ass has one
 /// target spot, so the liquid splash marks the spot the needle must reach.
 /// </summary>

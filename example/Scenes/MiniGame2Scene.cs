@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame2, the ear scope then the bacteria (SCENES.md §9). Stage 1 (the head, the scope in the
+/// miniGame2, the ear scope then the bacteria. Stage 1 (the head, the scope in the
 /// hand) is seen by `faceGame/camera` at the origin; stage 2 (the bacteria on `Background`, the
 /// scope `gameScope` at z 0) by `bacteriaGame/camera` at x 50. Both cameras show 100 pixels a unit.
 /// </summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame3, cream on bumps (SCENES.md §10). BumpCreatorScript builds the head on `animalMarker`
+/// miniGame3, cream on bumps. BumpCreatorScript builds the head on `animalMarker`
 /// and puts 5 bumps on its cheek and forehead colliders. The camera shows 100 pixels a unit around
 /// the origin, so a world point (x, y) is the screen pixel (512 + 100x, 384 + 100y).
 /// </summary>

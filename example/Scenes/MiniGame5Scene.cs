@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame5, the suitcase (SCENES.md §11): the hand brings the items one at a time and the player
+/// miniGame5, the suitcase: the hand brings the items one at a time and the player
 /// drags each to its place in the suitcase.
 /// </summary>
 public static class MiniGame5Scene {

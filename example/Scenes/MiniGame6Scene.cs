@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame6, the bones (SCENES.md §12): after the x-ray, each tilted bone is turned straight by a
+/// miniGame6, the bones: after the x-ray, each tilted bone is turned straight by a
 /// circular drag around its pivot. Also registers the x-ray's full-body pictures of the animals.
 /// </summary>
 public static class MiniGame6Scene {

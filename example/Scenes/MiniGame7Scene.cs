@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame7, the magnet (SCENES.md §13): after the x-ray, turning the wheel lowers the magnet,
+/// miniGame7, the magnet: after the x-ray, turning the wheel lowers the magnet,
 /// which pulls the swallowed objects and brings them up into the exit at the top.
 /// </summary>
 public static class MiniGame7Scene {

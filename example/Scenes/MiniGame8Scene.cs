@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// miniGame8, the flower against the bugs (SCENES.md §14): after the x-ray, holding the pointer
+/// miniGame8, the flower against the bugs: after the x-ray, holding the pointer
 /// pushes the flower toward it, and every bug the flower touches dies.
 /// </summary>
 public static class MiniGame8Scene {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The scenes between main and a treatment (SCENES.md §4-7): `loading`, `empty`, `backbutton`,
+/// The scenes between main and a treatment: `loading`, `empty`, `backbutton`,
 /// `recoveredanimation`, and the sticker book with its stickers and the recovered animals.
 /// Each overlay sits far from the gameplay with its own camera (not "Main Camera", above the game's):
 /// book x=+1000, recoveredanimation x=+2000, loading x=+3000, backbutton x=-1000.
@@ -27,7 +27,7 @@ public static class TransitionScenes {
 		}
 	}
 
-	/// <summary>One root (duplicates destroy themselves whole, F6): the cover and its camera.</summary>
+	/// <summary>One root (duplicates destroy themselves whole): the cover and its camera.</summary>
 	static void Loading() {
 		GameObject root = Build.Obj("loading", (Transform)null, 3000, 0, 0);
 		Build.Animation(root, Build.Clip("loadinganimation", 1, false), Build.Clip("loadinganimationout", 1, false));
@@ -55,7 +55,8 @@ public static class TransitionScenes {
 
 	/// <summary>
 	/// The recovered animal's stage: a collider covering the camera's view takes the tap; `sequence`
-	/// plays the clip with the start and stamp sounds; the stars are emitters with a sound each (F9).
+	/// plays the clip with the start and stamp sounds; the stars are emitters with a sound each, as the
+	/// game plays the sound of whichever emitter it finds.
 	/// </summary>
 	static void Recovered() {
 		GameObject root = Build.Obj("recoveredanimation", (Transform)null, 2000, 0, 0);
