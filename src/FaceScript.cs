@@ -11,7 +11,7 @@ public class FaceScript : MonoBehaviour
 	private const float mousePosZ = -0.24f;
 	private const float distance = 0.15f;
 	/// <summary>
-	/// These counts are not read; TraverseBumps has its own literals 2, 5 and 7.
+	/// Cream hits on one bump: it shows frame 1 at the 2nd, frame 2 at the 5th, and is cured past the 7th.
 	/// </summary>
 	private const int bumpDisappearCount = 7;
 	private const int bumpSetCurFrameOneCount = 2;
@@ -270,12 +270,12 @@ public class FaceScript : MonoBehaviour
 			if (Vector3.Distance (bumpCream.transform.position, boom.transform.position) < distance) {
 				boom.GetComponent<BumpScript> ().creamCount++;
 				// Exact equality: the frame changes only on the 2nd and 5th hit.
-				if (boom.GetComponent<BumpScript> ().creamCount == 2) {
+				if (boom.GetComponent<BumpScript> ().creamCount == bumpSetCurFrameOneCount) {
 					boom.GetComponent<PackedSprite> ().PlayAnim (0);
 					boom.GetComponent<PackedSprite> ().SetCurFrame (1);
-				} else if (boom.GetComponent<BumpScript> ().creamCount == 5) {
+				} else if (boom.GetComponent<BumpScript> ().creamCount == bumpSetCurFrameTwoCount) {
 					boom.GetComponent<PackedSprite> ().SetCurFrame (2);
-				} else if (boom.GetComponent<BumpScript> ().creamCount > 7) {
+				} else if (boom.GetComponent<BumpScript> ().creamCount > bumpDisappearCount) {
 					
 					GetComponent<AnimationScript>().AnimationRight();
 					animalSounds.playSound(bumpCreatorScript.miniGameAnimal, AnimalSounds.AnimalSound.satisfied);

@@ -51,9 +51,9 @@ public class Game10Behaviour : MonoBehaviour {
 
         animal.transform.position -= gap;
 
-        // Eye parts are looked up only for enum value 0 and Sheep; for others these fields stay
+        // Eye parts are looked up only for Bear and Sheep; for others these fields stay
         // null.
-        if ((int)miniGameAnimal == 0 || miniGameAnimal == MiniGameAnimal.Sheep)
+        if (miniGameAnimal == MiniGameAnimal.Bear || miniGameAnimal == MiniGameAnimal.Sheep)
         {
             eyeAxisLeft = GameObject.Find("EyeAxisLeft");
             eyeAxisRight = GameObject.Find("EyeAxisRight");

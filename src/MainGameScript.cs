@@ -125,7 +125,7 @@ public class MainGameScript : MonoBehaviour
             f.GetComponent<UnityInputDetectorBehaviour>().addExternalListener(this.gameObject);
         }
 
-        drPandaBehaviour db = (drPandaBehaviour)GetComponentInChildren<drPandaBehaviour>();
+        drPandaBehaviour db = GetComponentInChildren<drPandaBehaviour>();
         db.GetComponent<UnityInputDetectorBehaviour>().addExternalListener(this.gameObject);
         
         DataPersistence.LoadData();

@@ -166,7 +166,7 @@ public class SyringeBehaviour : MonoBehaviour {
 		//动物的状态
 		if (Time.time - preCuriousSoundTime > curiousIntervalTime)
 		{
-			animalSounds.playSound(((miniGame1)miniGame1.GetComponent<miniGame1>()).animal, AnimalSounds.AnimalSound.curious);
+			animalSounds.playSound(miniGame1.GetComponent<miniGame1>().animal, AnimalSounds.AnimalSound.curious);
 			
 			preCuriousSoundTime = Time.time;
 		}
@@ -191,7 +191,7 @@ public class SyringeBehaviour : MonoBehaviour {
 			
 			if (Time.time - preHurtTime > hurtIntervalTime)
 			{
-				animalSounds.playSound(((miniGame1)miniGame1.GetComponent<miniGame1>()).animal, AnimalSounds.AnimalSound.hurt);
+				animalSounds.playSound(miniGame1.GetComponent<miniGame1>().animal, AnimalSounds.AnimalSound.hurt);
 				
 			preHurtTime = Time.time;
 			
@@ -221,7 +221,7 @@ public class SyringeBehaviour : MonoBehaviour {
 		
 		if (Time.time - preCuriousTime1 > curiousIntervalTime1)
 		{
-			animalSounds.playSound(((miniGame1)miniGame1.GetComponent<miniGame1>()).animal, AnimalSounds.AnimalSound.curious);
+			animalSounds.playSound(miniGame1.GetComponent<miniGame1>().animal, AnimalSounds.AnimalSound.curious);
 			
 			preCuriousTime1 = Time.time;	
 		}
@@ -297,7 +297,7 @@ public class SyringeBehaviour : MonoBehaviour {
 					// effects.
 					Destroy(((BackButton)FindObjectOfType(typeof(BackButton))).gameObject);
 				
-					animalSounds.playSound(((miniGame1)miniGame1.GetComponent<miniGame1>()).animal, AnimalSounds.AnimalSound.happy);
+					animalSounds.playSound(miniGame1.GetComponent<miniGame1>().animal, AnimalSounds.AnimalSound.happy);
 					
 					GameObject effect = GameObject.Find("effect");
 					effect.GetComponent<AudioSource>().Play();
