@@ -217,13 +217,12 @@ public class DataPersistence : MonoBehaviour {
 				obj.GetComponent<patientScript>().sitId = System.Int32.Parse(animal.Attributes["sitId"].Value);
 				obj.GetComponent<patientScript>().patientId = System.Int32.Parse(animal.Attributes["patientId"].Value);
 
-				foreach (wardScript sit in allWards) {
-					if (sit.wardId == System.Int32.Parse(animal.Attributes["wardId"].Value)) {
-						Vector3 vec = MainGameScript.getWardPosition(sit.transform, obj.transform);
-						obj.transform.position = vec;
-						obj.GetComponent<patientScript>().wardId = sit.wardId;
-						obj.transform.parent = sit.transform;
-						sit.hasAnimal = true;
+				foreach (wardScript ward in allWards) {
+					if (ward.wardId == System.Int32.Parse(animal.Attributes["wardId"].Value)) {
+						obj.transform.position = MainGameScript.getWardPosition(ward.transform, obj.transform);
+						obj.GetComponent<patientScript>().wardId = ward.wardId;
+						obj.transform.parent = ward.transform;
+						ward.hasAnimal = true;
 						break;
 					}
 				}

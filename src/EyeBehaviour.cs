@@ -28,7 +28,7 @@ public class EyeBehaviour : MonoBehaviour
     int			curFrame;
     public int		eyedropCount;
 	private float preTime;
-	private bool flag = true;
+	private bool bplayCure = true;
 
     void Start ()
     {
@@ -98,11 +98,11 @@ public class EyeBehaviour : MonoBehaviour
 			return;
 		}
 		
-		// flag makes animation 0 start once rather than restart every frame.
-		if (flag)
+		// bplayCure makes animation 0 start once rather than restart every frame.
+		if (bplayCure)
         {			
 			eye.GetComponent<PackedSprite>().PlayAnim(0);
-        	flag = false;
+        	bplayCure = false;
 		}
 		
         if (bShiningUpdate)

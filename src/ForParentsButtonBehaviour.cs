@@ -123,9 +123,9 @@ public class ForParentsButtonBehaviour : MonoBehaviour {
 			return;
 		}
 
-		Renderer[] gos = go.GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
 		
-		foreach (Renderer r in gos) {
+		foreach (Renderer r in renderers) {
 			// When restoring, the loading image stays hidden, and the promotion image stays hidden
 			// until it has loaded. When hiding, every renderer is turned off.
 			if( (r.gameObject.name == "loadingImage" && screenEnabled) || (r.gameObject.name == "promotionImage" && !go.GetComponent<screenPromotionScript>().hasLoaded && screenEnabled)) {

@@ -6,4 +6,4 @@ using UnityEngine;
 /// the system is ready to retrieve a GUID (if in the Editor)
 /// for the asset at a given relative path.
 /// </summary>
-public delegate string GUIDFromPathDelegate( string guid );
+public delegate string GUIDFromPathDelegate( string path );

@@ -85,8 +85,7 @@ public class Game11Behaviour : MonoBehaviour {
         mouth = (GameObject)Resources.Load("miniGame11/facePrefab/" + System.Enum.GetName(typeof(MiniGameAnimal), animal) + "FacePrefab");
         mouth = (GameObject)Instantiate(mouth);
         mouth.transform.parent = this.transform;
-        Vector3 mouthTransform = new Vector3(0f, 0f, -1f);
-        mouth.transform.position = mouthTransform;
+        mouth.transform.position = new Vector3(0f, 0f, -1f);
 
         bubbleBounds = mouth.transform.Find("bound").GetComponent<BoxCollider>().bounds;
 

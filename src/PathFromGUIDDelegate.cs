@@ -6,4 +6,4 @@ using UnityEngine;
 /// the system is ready to retrieve path for a given GUID
 /// (if in the editor)
 /// </summary>
-public delegate string PathFromGUIDDelegate( string path );
+public delegate string PathFromGUIDDelegate( string guid );

@@ -58,12 +58,12 @@ public class XRayScript : MonoBehaviour
 
     public void play()
     {
-        Transform oldBoard = transform.FindChild("animalMarker");
+        Transform animalMarker = transform.FindChild("animalMarker");
         // The prefab path is built from the enum name of the current animal type, so every
         // MiniGameAnimal value needs a matching prefab under Resources/MiniGameFullBody.
         animal = Resources.Load("MiniGameFullBody/" + System.Enum.GetName(typeof(MiniGameAnimal), DataStore.GetInstance().AnimalType)) as GameObject; ;
         animal = Instantiate(animal) as GameObject;
-        animal.transform.parent = oldBoard;
+        animal.transform.parent = animalMarker;
         animal.transform.localPosition = new Vector3(0, 0, 0);
         animal.transform.localScale = new Vector3(1, 1, 1);
 
